@@ -1,0 +1,17 @@
+namespace _IXVOBEX
+{
+    /// <summary>
+    /// 本月销售视图
+    /// </summary>
+    public class BYXS_View
+    {
+        public int FId { get; set; }
+
+        /// <summary>
+        /// SL and JG are nullable, so readers must handle missing values.
+        /// </summary>
+        public int? SL { get; set; }
+
+        public double? JG { get; set; }
+    }
+}
