@@ -1,5 +1,4 @@
 using _IXVOBEX.App_Code;
-using FinaceMng.dataModels;
 using System;
 using System.Data.Entity;
 using System.Linq;

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using _IXVOBEX.View.SelfControl;
-using _IXVOBEX.View.Menu;
 using System.Windows.Media;
-using _IXVOBEX.DB;
 using System;
 using _IXVOBEX.View.SysMng;
 namespace _IXVOBEX.View

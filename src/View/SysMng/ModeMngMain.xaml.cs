@@ -80,7 +80,7 @@ namespace _IXVOBEX.View.SysMng
         /// </summary>
         private void imgAddBtn_MouseLeftButtonUp(object sender, RoutedEventArgs e)
         {
-            ModeA ma = new _IXVOBEX.View.SysMng.ModeA("添加", true);
+            ModeA ma = new ModeA("添加", true);
             ma.Closed += new EventHandler(ma_Closed);
             ma.ShowDialog();
         }
