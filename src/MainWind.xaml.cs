@@ -468,8 +468,14 @@ namespace _IXVOBEX
             tb.Foreground = whiteBrush;
         }
 
+        //点击打印：打印当前显示的记录表格
         private void tb_MouseDown(object sender, MouseButtonEventArgs e)
         {
+            System.Windows.Controls.PrintDialog printDialog = new System.Windows.Controls.PrintDialog();
+            if (printDialog.ShowDialog() == true)
+            {
+                printDialog.PrintVisual(FinacedataGrid, Helper.appName);
+            }
         }
 
         //点击查询统计

@@ -326,7 +326,7 @@ namespace _IXVOBEX.App_Code
             };
 
 
-            dt.Columns.Add("FID", typeof(string));
+            dt.Columns.Add("FId", typeof(string));
             dt.Columns.Add("CRSJ", typeof(string));
             dt.Columns.Add("UserName", typeof(string));
             dt.Columns.Add("LoginId", typeof(string));
@@ -387,7 +387,7 @@ namespace _IXVOBEX.App_Code
             };
 
 
-            dt.Columns.Add("FID", typeof(string));
+            dt.Columns.Add("FId", typeof(string));
             dt.Columns.Add("CRSJ", typeof(string));
             dt.Columns.Add("MKMC", typeof(string));
             dt.Columns.Add("MKMS", typeof(string));
@@ -444,7 +444,7 @@ namespace _IXVOBEX.App_Code
             };
 
 
-            dt.Columns.Add("FID", typeof(string));
+            dt.Columns.Add("FId", typeof(string));
             dt.Columns.Add("CRSJ", typeof(string));
             dt.Columns.Add("MC", typeof(string));
             dt.Columns.Add("JG", typeof(string));
@@ -610,7 +610,7 @@ namespace _IXVOBEX.App_Code
                 try
                 {
                     G_GM.TxtBYXS = f.BYXS_View.Select(u => u.SL).Sum().Value;
-                    G_GM.TxtBYZE = (float)f.FinaceRecord.Select(u => u.SL * u.JG).Sum().Value;
+                    G_GM.TxtBYZE = (float)f.BYXS_View.Select(u => u.SL * u.JG).Sum().Value;
                 }
                 catch (Exception ex)
                 {
@@ -626,7 +626,7 @@ namespace _IXVOBEX.App_Code
                 try
                 {
                     G_GM.TxtBNXS = f.BNXS_View.Select(u => u.SL).Sum().Value;
-                    G_GM.TxtBNZE = (float)f.FinaceRecord.Select(u => u.SL * u.JG).Sum().Value;
+                    G_GM.TxtBNZE = (float)f.BNXS_View.Select(u => u.SL * u.JG).Sum().Value;
                 }
                 catch (Exception ex)
                 {
