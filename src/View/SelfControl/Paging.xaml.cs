@@ -37,7 +37,6 @@ namespace _IXVOBEX.View.SelfControl
         {
             if (pageCount == 0)
             {
-                pageIndex = 1;
                 pageInfoTxt.Text = "";
                 return;
             }
