@@ -153,6 +153,11 @@ namespace _IXVOBEX
                     Helper.G_ModeList.AddRange(tempModeNameList);
                 }
 
+                // The 全部 button goes ahead of the sections. It is not a section, so it is added
+                // only after G_ModeList has been filled.
+                tempModeNameList.Insert(0, "全部");
+                count++;
+
                 for (int i = 0; i < count; i++)
                 {
                     SButtonC sb = new SButtonC(tempModeNameList[i], buttonHeight, buttonWidth);
@@ -162,8 +167,8 @@ namespace _IXVOBEX
                     sb.MouseDown += new MouseButtonEventHandler(sb_MouseDown);
                     this.NavLeftGrid.Children.Add(sb);
 
-                    // Separators go only between buttons. For example, 3 sections give 3 buttons
-                    // and 2 borders.
+                    // Separators go only between buttons. For example, 3 sections give 4 buttons,
+                    // 全部 included, and 3 borders.
                     if (i < count - 1)
                     {
                         System.Windows.Controls.Border border = new System.Windows.Controls.Border();
@@ -217,6 +222,8 @@ namespace _IXVOBEX
             // The summary totals are refreshed on every grid load, including section switches and
             // queries.
             loadGuideData();
+            // The rows come back with new, unticked boxes, so the ticked ids are dropped too.
+            Helper.G_checkedList.Clear();
             System.Data.DataTable dt = new System.Data.DataTable();
             // SelectedDate.Value throws InvalidOperationException if either date picker has been
             // cleared.

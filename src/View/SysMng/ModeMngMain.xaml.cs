@@ -181,6 +181,8 @@ namespace _IXVOBEX.View.SysMng
         /// <param name="isALL">是否查询全部内容</param>
         private void loadDataGrid(bool isALL, string mkmc, string mkms)
         {
+            // The rows come back with new, unticked boxes, so the ticked ids are dropped too.
+            lsModeFid.Clear();
             DataTable dt = new DataTable();
             dt = Helper.getSysModeDataTable(isALL, mkmc, mkms);
             // When the result is null or has no rows, the grid is emptied. The pager is still

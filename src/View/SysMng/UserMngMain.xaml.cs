@@ -189,6 +189,8 @@ namespace _IXVOBEX.View.SysMng
         /// <param name="userName"></param>
         private void loadDataGrid(bool isAll, string loginId,string userName)
         {
+            // The rows come back with new, unticked boxes, so the ticked ids are dropped too.
+            lsUserFid.Clear();
             System.Data.DataTable dataTable = new System.Data.DataTable();
             dataTable = Helper.getSysLoginDataTable(isAll, loginId, userName);
             if (dataTable != null && dataTable.Rows.Count != 0)
