@@ -28,6 +28,7 @@ namespace FinaceMng.Tests
             string stored = EncodingHelper.Encode("admin");
             Assert.Equal("dhZ3/hUJH5E=", stored);
             Assert.Equal("admin", EncodingHelper.Decode(stored));
+            Assert.Null(EncodingHelper.Decode("admin"));
         }
     }
 }

@@ -40,7 +40,7 @@ namespace FinaceMng.Tests
             Assert.Equal(new[] { "admin" }, Column(Helper.getSysLoginDataTable(true, "", ""), "LoginId"));
         }
 
-        // 板块管理: add (a taken name refused), edit the description, delete; the deleted section leaves
+        // 板块管理: add (a taken name refused, a name inside another one taken), edit the description, delete; the deleted section leaves
         // the list and G_ModeList, and the watcher flags tell the main window to rebuild its buttons.
         [Fact]
         public void SectionsAreAddedEditedAndDeleted()
@@ -49,6 +49,7 @@ namespace FinaceMng.Tests
             Assert.True(Helper.addDicRecord("板块一", "描述一"));
             Assert.True(Helper.addDicRecord("板块二", ""));
             Assert.False(Helper.addDicRecord("板块一", "再次"));
+            Assert.True(Helper.addDicRecord("板块", ""));
             Assert.Equal(new[] { "板块二" }, Column(Helper.getSysModeDataTable(false, "二", ""), "MKMC"));
 
             Assert.True(Helper.updateDicRecord(new ModeDic { MKMC = "板块一", MKMS = "新描述" }));
@@ -60,7 +61,7 @@ namespace FinaceMng.Tests
             Helper.G_Watcher.isFromOther = false;
             DataRow row = Helper.getSysModeDataTable(false, "板块一", "").Rows[0];
             Assert.True(Helper.deleteModeDic(new List<long> { long.Parse((string)row["FId"]) }));
-            Assert.Equal(new[] { "板块二" }, Column(Helper.getSysModeDataTable(true, "", ""), "MKMC"));
+            Assert.Equal(new[] { "板块二", "板块" }, Column(Helper.getSysModeDataTable(true, "", ""), "MKMC"));
             Assert.Equal(new[] { "板块二" }, Helper.G_ModeList);
             Assert.True(Helper.G_Watcher.isUiModeChenged && Helper.G_Watcher.isFromOther);
         }

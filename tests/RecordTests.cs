@@ -35,13 +35,13 @@ namespace FinaceMng.Tests
             return dt.Rows.Cast<DataRow>().Select(r => (string)r["MC"] + "/" + (string)r["YWY"]).OrderBy(s => s).ToArray();
         }
 
-        // 添加 and 查询: records of two sections, filtered by section, customer, salesperson and dates, with the query totals.
+        // 添加 and 查询: records of two sections, newest first, filtered by section, customer, salesperson and dates, with the query totals.
         [Fact]
         public void AddedRecordsAreQueriedBySectionCustomerSalespersonAndDate()
         {
             TestDb.Fresh();
-            Add("板块一", "客户甲", "张三", 2.5, 4, Today);
             Add("板块一", "客户乙", "李四", 10, 1, Today.AddDays(-1));
+            Add("板块一", "客户甲", "张三", 2.5, 4, Today);
             Add("板块二", "客户甲", "李四", 3, 2, Today.AddDays(-2));
             Add("板块二", "客户丙", "张三", 1, 1, Today.AddDays(-20));
 
@@ -49,6 +49,7 @@ namespace FinaceMng.Tests
             Assert.Equal(7, Helper.G_GM.TxtCXXS);
             Assert.Equal(26f, Helper.G_GM.TxtCXZE);
             Assert.Equal(new[] { "客户乙/李四", "客户甲/张三" }, Names(Query("板块一")));
+            Assert.Equal(new[] { Today, Today.AddDays(-1) }, Query("板块一").Rows.Cast<DataRow>().Select(r => DateTime.Parse((string)r["CRSJ"])));
             Assert.Equal(new[] { "客户甲/张三", "客户甲/李四" }, Names(Query("全部", mc: "客户甲")));
             Assert.Equal(new[] { "客户乙/李四", "客户甲/李四" }, Names(Query("全部", ywy: "李四")));
             Assert.Equal(new[] { "客户甲/李四" }, Names(Query("全部", "客户甲", "李四")));
@@ -121,6 +122,11 @@ namespace FinaceMng.Tests
             Assert.Equal(Expect(d => d.Year == Today.Year && d.Month == Today.Month), (gm.TxtBYXS, gm.TxtBYZE));
             Assert.Equal(Expect(d => d.Year == Today.Year), (gm.TxtBNXS, gm.TxtBNZE));
             Assert.Equal(Expect(d => true), (gm.TxtSYZXS, gm.TxtSYZE));
+
+            // getGuideMode counts the same month and year totals from a list of records.
+            Helper.getGuideMode(records.Where(r => r.Item4).Select(r => new FinaceRecord { CRSJ = r.Item1.ToString("yyyy-MM-dd"), SL = r.Item2, JG = r.Item3 }).ToList());
+            Assert.Equal(Expect(d => d.Year == Today.Year && d.Month == Today.Month), (Helper.G_GM.TxtBYXS, Helper.G_GM.TxtBYZE));
+            Assert.Equal(Expect(d => d.Year == Today.Year), (Helper.G_GM.TxtBNXS, Helper.G_GM.TxtBNZE));
         }
 
         // 勾选: every grid's tick column binds Tag to FId, which WPF finds by the row view's exact property name.
@@ -132,7 +138,7 @@ namespace FinaceMng.Tests
             Assert.True(Helper.addDicRecord("板块一", ""));
             foreach (var (dt, fid) in new[]
             {
-                (Query("全部"), id), (Helper.getSysLoginDataTable(true, "", ""), 1), (Helper.getSysModeDataTable(true, "", ""), 1)
+                (Query("全部"), id), (Helper.getFinaceDataTable("全部"), id), (Helper.getSysLoginDataTable(true, "", ""), 1), (Helper.getSysModeDataTable(true, "", ""), 1)
             })
             {
                 PropertyDescriptor p = TypeDescriptor.GetProperties(dt.DefaultView[0])["FId"];

@@ -32,6 +32,8 @@ namespace FinaceMng.Tests
             Assert.True(Helper.SavePassword("admin", pwd, true));
             Assert.Equal(pwd, Helper.ReadPassword("admin"));
             Assert.Equal("admin", EncodingHelper.Decode(Helper.ReadPassword("admin")));
+            Assert.True(Helper.SavePassword("zhang", EncodingHelper.Encode("123"), true));
+            Assert.Equal("123", EncodingHelper.Decode(Helper.ReadPassword("zhang")));
             Assert.True(Helper.SavePassword("admin", pwd, false));
             Assert.Equal("", Helper.ReadPassword("admin"));
         }

@@ -38,7 +38,7 @@ namespace _IXVOBEX.App_Code
         /// 字符串解密
         /// </summary>
         /// <param name="data">加密的字符串</param>
-        /// <returns>返回解密后字符串</returns>
+        /// <returns>返回解密后字符串，无法解密时返回null</returns>
         public static string Decode(string data)
         {
             string Key = Key_64;
@@ -54,9 +54,9 @@ namespace _IXVOBEX.App_Code
                 StreamReader srd = new StreamReader(cstream);
                 return srd.ReadToEnd();
             }
-            catch (Exception er)
+            catch (Exception)
             {
-                return er.Message;
+                return null;
             }
         }
         /// <summary>

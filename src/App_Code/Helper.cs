@@ -66,7 +66,7 @@ namespace _IXVOBEX.App_Code
 
                 XDocument doc = XDocument.Load(xmlfile);
                 XElement root = doc.Element("Users");
-                if (uid == root.Attribute("Uid").Value.ToString())
+                if (root != null)
                 {
                     var query = from c in root.Descendants("Uid") where (c.Attribute("Uid").Value == uid) select c;
                     if (IsSave == true)
@@ -195,7 +195,7 @@ namespace _IXVOBEX.App_Code
                 }
                 else
                 {
-                    fr = (f.FinaceRecord.Where(u => u.ZT == true && u.SSMK == modeType.Trim()).OrderByDescending(u => u.CRSJ).Distinct().ToList());
+                    fr = (f.FinaceRecord.Where(u => u.ZT == true && u.SSMK == modeType.Trim()).Distinct().OrderByDescending(u => u.CRSJ).ToList());
                 
                 }
                
@@ -244,7 +244,7 @@ namespace _IXVOBEX.App_Code
                     }
                     else
                     {
-                        fr = (f.FinaceRecord.Where(u => u.ZT == true && u.SSMK == modeType.Trim()).OrderByDescending(u => u.CRSJ).Distinct().ToList());
+                        fr = (f.FinaceRecord.Where(u => u.ZT == true && u.SSMK == modeType.Trim()).Distinct().OrderByDescending(u => u.CRSJ).ToList());
 
                     }
 
@@ -252,7 +252,7 @@ namespace _IXVOBEX.App_Code
                 };
             
             
-            dt.Columns.Add("FID", typeof(string));
+            dt.Columns.Add("FId", typeof(string));
             dt.Columns.Add("CRSJ", typeof(string));
             dt.Columns.Add("MC", typeof(string));
             dt.Columns.Add("JG", typeof(string));
@@ -268,7 +268,7 @@ namespace _IXVOBEX.App_Code
                     DataRow t = dt.NewRow();
                     try
                     {
-                        t["FID"] = fr[i].ToString();
+                        t["FID"] = fr[i].FId.ToString();
                         t["CRSJ"] = DateTime.Parse(fr[i].CRSJ).ToString("yyyy-MM-dd");
                         t["MC"] = fr[i].MC;
                         t["JG"] = fr[i].JG.ToString();
@@ -436,7 +436,7 @@ namespace _IXVOBEX.App_Code
                 }
                 else
                 {
-                    fr = (f.FinaceRecord.Where(u => u.ZT == true && u.SSMK == modeType.Trim() && u.CRSJ.CompareTo(startDateStr) >= 0 && u.CRSJ.CompareTo(endDateStr) <= 0).OrderByDescending(u => u.CRSJ).Distinct().ToList());
+                    fr = (f.FinaceRecord.Where(u => u.ZT == true && u.SSMK == modeType.Trim() && u.CRSJ.CompareTo(startDateStr) >= 0 && u.CRSJ.CompareTo(endDateStr) <= 0).Distinct().OrderByDescending(u => u.CRSJ).ToList());
                 
                 }
                
@@ -527,7 +527,7 @@ namespace _IXVOBEX.App_Code
                         GM.TxtBZZE += tmpAmount;
                     }
 
-                    if (DateTime.Parse(item.CRSJ).Month.Equals(DateTime.Now.Month))
+                    if (DateTime.Parse(item.CRSJ).Month.Equals(DateTime.Now.Month) && DateTime.Parse(item.CRSJ).Year.Equals(DateTime.Now.Year))
                     {
                         GM.TxtBYXS += tmpNum;
                         GM.TxtBYZE += tmpAmount;
@@ -743,7 +743,7 @@ namespace _IXVOBEX.App_Code
             {
                 try
                 {
-                   var ss=f.ModeDic.Where(u => u.zt == true&&u.MKMC.Contains(mc)).FirstOrDefault();
+                   var ss=f.ModeDic.Where(u => u.zt == true&&u.MKMC == mc).FirstOrDefault();
                    if (ss==null)
                    {ModeDic modeDic=new ModeDic();
                     modeDic.MKMC = mc;

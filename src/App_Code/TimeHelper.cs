@@ -16,7 +16,7 @@ namespace _IXVOBEX.App_Code
         /// <returns></returns>
         private bool IsInSameWeek(DateTime dtmS, DateTime dtmE)
         {
-            TimeSpan date = dtmE - dtmS;
+            TimeSpan date = dtmE.Date - dtmS.Date;
             double Days = date.TotalDays;
             int dayOfWeek = Convert.ToInt32(dtmE.DayOfWeek);
             if (dayOfWeek == 0) dayOfWeek = 7;
@@ -47,7 +47,7 @@ namespace _IXVOBEX.App_Code
             {
                 iWeekDay--;
                 if (iWeekDay < 0)
-                    iWeekDay = 7; // 周日变为七
+                    iWeekDay = 6; // 周日为第七天
             }
 
             // 第一周剩余的天数
