@@ -172,12 +172,10 @@ namespace _IXVOBEX
                                     // Saves the displayed type name, not the index key bound as
                                     // the selected value.
                                     fr.SSMK = this.LXcombox.Text.ToString();
-                                    // Parsed as float and widened to double, so 0.1 is stored as
-                                    // about 0.100000001.
-                                    fr.JG = float.Parse(this.JGtxt.Text);
+                                    fr.JG = double.Parse(this.JGtxt.Text);
                                     fr.SL = int.Parse(this.SLtxt.Text);
                                     fr.YWY = this.YWYtxt.Text.Trim();
-                                    fr.TC = float.Parse(this.TCtxt.Text);
+                                    fr.TC = double.Parse(this.TCtxt.Text);
                                     // With no date picked, Value throws InvalidOperationException
                                     // and the catch below shows its message.
                                     fr.CRSJ = DatePicker.SelectedDate.Value.ToString("yyyy-MM-dd");

@@ -186,7 +186,7 @@ namespace _IXVOBEX
         private void SavePwdOrNot_Checked(object sender, RoutedEventArgs e)
         {
             bool isUpdate = Helper.SavePassword(LoginTxt.Text.Trim(), Helper.loginUserPwd, true);
-            if (isUpdate)
+            if (!isUpdate)
             {
                 MessageBox.Show("密码保存失败");
             }
@@ -195,7 +195,7 @@ namespace _IXVOBEX
         private void SavePwdOrNot_Unchecked(object sender, RoutedEventArgs e)
         {
             bool isUpdate = Helper.SavePassword(LoginTxt.Text.Trim(), Helper.loginUserPwd, false);
-            if (isUpdate)
+            if (!isUpdate)
             {
                 MessageBox.Show("密码清除失败");
             }

@@ -43,8 +43,7 @@ namespace _IXVOBEX
             //默认查询统计不可见
             CXXSBoder.Visibility = Visibility.Hidden;
             CXXSPanel.Visibility = Visibility.Hidden;
-            // Both dates must be set before loadDataGrid runs, because it reads
-            // SelectedDate.Value. The default range is the last 15 days up to now.
+            // The default range is the last 15 days up to now.
             datePickerCtS.SelectedDate = DateTime.Now.AddDays(-15);
             datePickerCtD.SelectedDate = DateTime.Now;
 
@@ -86,8 +85,13 @@ namespace _IXVOBEX
             }
             catch (Exception)
             {
-                SMessageBox sMsgBox = new SMessageBox("线程异常");
-                sMsgBox.ShowDialog();
+                // This thread is not the UI thread, so the message box is shown through the
+                // Dispatcher.
+                this.Dispatcher.BeginInvoke(new Action(delegate
+                {
+                    SMessageBox sMsgBox = new SMessageBox("线程异常");
+                    sMsgBox.ShowDialog();
+                }));
             }
 
             try
@@ -113,10 +117,13 @@ namespace _IXVOBEX
             }
             catch (Exception)
             {
-                SMessageBox sMsgBox = new SMessageBox("线程异常");
-                sMsgBox.ShowDialog();
                 // After a failure here, the timer stops, so the clock also stops updating.
                 this.uiTimer.Stop();
+                this.Dispatcher.BeginInvoke(new Action(delegate
+                {
+                    SMessageBox sMsgBox = new SMessageBox("线程异常");
+                    sMsgBox.ShowDialog();
+                }));
             }
         }
 
@@ -131,9 +138,9 @@ namespace _IXVOBEX
 
             using (FinaceMngEntities db = new FinaceMngEntities())
             {
-                // Only sections with zt true are listed, and a repeated name produces a single
-                // button.
-                tempModeNameList = db.ModeDic.OrderBy(u => u.FId).Where(u => u.zt == true).Select(u => u.MKMC).Distinct().ToList();
+                // Only sections with zt true are listed, in the order they were added, and a repeated
+                // name produces a single button.
+                tempModeNameList = db.ModeDic.OrderBy(u => u.FId).Where(u => u.zt == true).Select(u => u.MKMC).ToList().Distinct().ToList();
             }
 
             int count = tempModeNameList.Count;
@@ -225,9 +232,8 @@ namespace _IXVOBEX
             // The rows come back with new, unticked boxes, so the ticked ids are dropped too.
             Helper.G_checkedList.Clear();
             System.Data.DataTable dt = new System.Data.DataTable();
-            // SelectedDate.Value throws InvalidOperationException if either date picker has been
-            // cleared.
-            dt = Helper.getFinaceDataTable(modeType, MCCombox.Text.ToString(), YWYCombox.Text.ToString(), datePickerCtS.SelectedDate.Value, datePickerCtD.SelectedDate.Value);
+            // A cleared date picker leaves that end of the date range open.
+            dt = Helper.getFinaceDataTable(modeType, MCCombox.Text.ToString(), YWYCombox.Text.ToString(), datePickerCtS.SelectedDate ?? DateTime.MinValue, datePickerCtD.SelectedDate ?? DateTime.MaxValue);
             if (dt != null && dt.Rows.Count != 0)
             {
                 // ItemsSource must be null before Items.Clear, because WPF throws when Items is

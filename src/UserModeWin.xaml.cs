@@ -51,7 +51,8 @@ namespace _IXVOBEX
             {
                 View.SysMng.UserMngMain um = new View.SysMng.UserMngMain();
                 this.mainPanel.Children.Add(um);
-                this.Height = 550;
+                this.Height = height;
+                this.Width = width;
                 this.Title = type;
                 this.infoTitel.Text = type;
             }
@@ -59,7 +60,8 @@ namespace _IXVOBEX
             {
                 View.SysMng.ModeMngMain mm = new View.SysMng.ModeMngMain();
                 this.mainPanel.Children.Add(mm);
-                this.Height = 550;
+                this.Height = height;
+                this.Width = width;
                 this.Title = type;
                 this.infoTitel.Text = type;
             }

@@ -64,10 +64,14 @@ namespace _IXVOBEX.View
             }
             catch (Exception ex)
             {
-
-                SMessageBox messageBox = new SMessageBox("线程异常");
-                messageBox.ShowDialog();
+                // Elapsed runs off the UI thread: the timer stops first, and the message box is
+                // shown through the Dispatcher.
                 uiTimer.Stop();
+                this.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    SMessageBox messageBox = new SMessageBox("线程异常");
+                    messageBox.ShowDialog();
+                }));
             }
         }
 
@@ -78,10 +82,10 @@ namespace _IXVOBEX.View
         {
             using (FinaceMngEntities db = new FinaceMngEntities())
             {
-                List<string> modeDic = db.ModeDic.OrderBy(u => u.FId).Where(u => u.zt == true).Select(u => u.MKMC).Distinct().ToList();
+                List<string> modeDic = db.ModeDic.OrderBy(u => u.FId).Where(u => u.zt == true).Select(u => u.MKMC).ToList().Distinct().ToList();
+                if (NavLeftGrid.Children.Count > 0) NavLeftGrid.Children.Clear();
                 if (modeDic.Count > 0)
                 {
-                    if (NavLeftGrid.Children.Count > 0) NavLeftGrid.Children.Clear();
                     SButton button = new SButton("全  部",50,120);
                     NavLeftGrid.HorizontalAlignment = HorizontalAlignment.Center;
                     NavLeftGrid.VerticalAlignment = VerticalAlignment.Top;
@@ -202,7 +206,7 @@ namespace _IXVOBEX.View
         {
             loadGuideData();
             DataTable dt = new DataTable();
-            dt = Helper.getFinaceDataTable(modeType,MCCombox.Text.ToString(), YWYCombox.Text.ToString(), datePickerCtS.SelectedDate.Value, datePickerCtD.SelectedDate.Value);
+            dt = Helper.getFinaceDataTable(modeType,MCCombox.Text.ToString(), YWYCombox.Text.ToString(), datePickerCtS.SelectedDate ?? DateTime.MinValue, datePickerCtD.SelectedDate ?? DateTime.MaxValue);
 
             if (dt!=null&&dt.Rows.Count != 0)
             {
