@@ -40,8 +40,9 @@ namespace FinaceMng.Tests
             Assert.Equal(new[] { "admin" }, Column(Helper.getSysLoginDataTable(true, "", ""), "LoginId"));
         }
 
-        // 板块管理: add (a taken name refused, a name inside another one taken), edit the description, delete; the deleted section leaves
-        // the list and G_ModeList, and the watcher flags tell the main window to rebuild its buttons.
+        // 板块管理: add (a taken name refused, a name inside another one taken), edit the description,
+        // delete; the deleted section leaves the list and G_ModeList, and the watcher flags tell the
+        // main window to rebuild its buttons.
         [Fact]
         public void SectionsAreAddedEditedAndDeleted()
         {
